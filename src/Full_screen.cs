@@ -1,0 +1,17 @@
+using System;
+
+[Serializable]
+public class Full_screen : UnityEngine.MonoBehaviour
+{
+    public virtual void Awake()
+    {
+        // Overscans horizontally: width 1000 gives x -526 and width 1100, so the texture overhangs
+        // both sides.
+        this.guiTexture.pixelInset = new UnityEngine.Rect(
+            -UnityEngine.Screen.width/1.9f,
+            (float) (-(UnityEngine.Screen.height/2)),
+            (float) UnityEngine.Screen.width*1.1f,
+            (float) UnityEngine.Screen.height
+            );
+    }
+}
