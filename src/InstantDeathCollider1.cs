@@ -8,7 +8,7 @@ public class InstantDeathCollider1 : MonoBehaviour
 	/// owns the rigidbody, so compound bodies are removed whole.
 	/// </summary>
 	public void OnTriggerEnter(Collider col){
-		FPSPlayer damageable = col.GetComponent<FPSPlayer>();
+		FPSPlayerDrone damageable = col.GetComponent<FPSPlayerDrone>();
 		if(damageable)
 			damageable.ApplyDamage( 10e+003f );
 		else if(col.rigidbody)
