@@ -91,7 +91,7 @@ public class LevelOptionLoad : MonoBehaviour
 			// placement.
 			if(PlayerPrefs.GetInt("FreeFLy") == 0) {
 				PlayerObj.BroadcastMessage("ToStartposition",endPosition);		
-				PlayerObj.BroadcastMessage("RotateDrone",endRotation);
+				PlayerObj.BroadcastMessage("ToRotationDrone",endRotation);
 			}
 			
 			// A nonzero value means plants are removed, and the terrain then uses the other
