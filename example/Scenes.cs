@@ -49,7 +49,7 @@ public static class Scenes
 		drone.tag = "Player";
 		Rigidbody body = drone.AddComponent<Rigidbody>();
 		body.drag = 0.5f;
-		body.angularDrag = 2;
+		body.angularDrag = 3;
 		drone.AddComponent<BoxCollider>().size = new Vector3(1, 0.3f, 1);
 		drone.AddComponent<AudioSource>();
 
@@ -59,7 +59,7 @@ public static class Scenes
 		control.terraine_Obj = terrain;
 		control.pPowerSpeed = 1.75f;
 		control.pDemageCoeficient = 2;
-		control.pStabilize = 20;
+		control.pStabilize = 100;
 		control.ifCamrecScen = true;
 		control.SlowMo = Clip("SlowMo");
 		control.HighScore = Clip("HighScore");

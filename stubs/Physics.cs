@@ -38,7 +38,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Forces, gravity and drag turn into velocity and position at each physics step; torques
-	/// (over the mass) into angular velocity and rotation.
+	/// into angular velocity and rotation.
 	/// </summary>
 	public class Rigidbody : Component
 	{
@@ -56,7 +56,15 @@ namespace UnityEngine
 			else velocity += mode == ForceMode.Impulse ? force / mass : force;
 		}
 
-		public void AddRelativeTorque(Vector3 torque) => pAngularAcceleration += transform.rotation * torque / mass;
+		/// <summary>Turns the body about its own axes, each against the inertia of its box.</summary>
+		public void AddRelativeTorque(Vector3 torque)
+		{
+			Collider box = GetComponent<Collider>();
+			Vector3 s = box ? box.size : new Vector3(1, 1, 1);
+			Vector3 inertia = new Vector3(s.y * s.y + s.z * s.z, s.x * s.x + s.z * s.z, s.x * s.x + s.y * s.y) * (mass / 12);
+			pAngularAcceleration += transform.rotation * new Vector3(torque.x / inertia.x, torque.y / inertia.y, torque.z / inertia.z);
+		}
+
 		public void MoveRotation(Quaternion rot) => transform.rotation = rot;
 
 		/// <summary>Stops the body: its motion and the forces not yet applied are dropped.</summary>

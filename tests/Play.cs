@@ -28,4 +28,30 @@ public static class Play
 		Engine.Frame();
 		return GameObject.Find("Drone");
 	}
+
+	public static void Hold(string key, float seconds)
+	{
+		Input.held.Add(key);
+		Engine.Run(seconds);
+		Input.held.Remove(key);
+	}
+
+	/// <summary>One finger on each stick, at x and y of its half size from the centre.</summary>
+	public static void Touch(params (Joystick stick, float x, float y)[] fingers)
+	{
+		Input.touches = new Touch[fingers.Length];
+		for (int i = 0; i < fingers.Length; i++)
+		{
+			Rect r = fingers[i].stick.guiTexture.GetScreenRect();
+			Input.touches[i] = new Touch { fingerId = i, tapCount = 1,
+				position = new Vector2(r.x + r.width / 2 * (1 + fingers[i].x), r.y + r.height / 2 * (1 + fingers[i].y)) };
+		}
+	}
+}
+
+/// <summary>Takes ApplyDamage, as the game's damageable objects do.</summary>
+public class Target : MonoBehaviour
+{
+	public float damage;
+	public void ApplyDamage(float amount) => damage += amount;
 }
