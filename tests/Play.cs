@@ -53,5 +53,11 @@ public static class Play
 public class Target : MonoBehaviour
 {
 	public float damage;
-	public void ApplyDamage(float amount) => damage += amount;
+	public int hits;
+
+	public void ApplyDamage(float amount)
+	{
+		damage += amount;
+		hits++;
+	}
 }
