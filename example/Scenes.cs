@@ -32,7 +32,7 @@ public static class Scenes
 		GameObject terrain = Box("Terrain", null, 225, -5, 50, 1000, 10, 1000, false);
 		level.pterraine = terrain.AddComponent<Terrain>();
 		Box("Daylight Water", null, 150, -0.4f, 0, 100, 1.2f, 100, true);
-		Box("zone", null, 0, 10, 100, 20, 20, 20, true);
+		Box("zone", null, 0, 12, 0, 10, 10, 10, true);
 		level.objPlants = Make("Plants");
 		foreach (string plant in new[] { "Cat_palm2", "ground_cover2", "kust_box1", "Palm_listya" })
 			Box(plant, level.objPlants, -20, 1, level.objPlants.transform.childCount * 10, 2, 2, 2, true);

@@ -277,16 +277,17 @@ namespace UnityEngine
 		public static int processorCount = Environment.ProcessorCount;
 	}
 
+	/// <summary>Keeps what is logged; errors are written to the console's error stream too.</summary>
 	public static class Debug
 	{
 		public static readonly List<string> log = new List<string>();
 
-		public static void Log(object message)
-		{
-			log.Add("" + message);
-			Console.WriteLine(message);
-		}
+		public static void Log(object message) => log.Add("" + message);
 
-		public static void LogError(object message) => Log("Error: " + message);
+		public static void LogError(object message)
+		{
+			Log("Error: " + message);
+			Console.Error.WriteLine("Error: " + message);
+		}
 	}
 }
