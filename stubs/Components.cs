@@ -5,8 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum QualityLevel { Fastest, Fast, Simple, Good, Beautiful, Fantastic }
+	public enum WrapMode { Default, Once, Loop }
+	public enum QualityLevel { Fastest, Simple, Good }
 
 	public class AnimationClip : Object
 	{
@@ -51,18 +51,17 @@ namespace UnityEngine
 		/// <summary>Plays the first clip added.</summary>
 		public void Play()
 		{
-			if (states.Count > 0) Play(states[0].name);
+			if (states.Count > 0) CrossFade(states[0].name);
 		}
 
-		public void Play(string animation)
+		/// <summary>There is no blending: the state plays at once.</summary>
+		public void CrossFade(string animation)
 		{
 			AnimationState state = this[animation];
 			if (state == null) return;
 			states.FindAll(s => s != state && s.layer == state.layer).ForEach(Halt);
 			state.enabled = true;
 		}
-
-		public void CrossFade(string animation) => Play(animation);
 		public void Stop() => states.ForEach(Halt);
 		public void Rewind() => states.ForEach(s => s.time = 0);
 
@@ -77,7 +76,7 @@ namespace UnityEngine
 			foreach (AnimationState s in states.FindAll(s => s.enabled))
 			{
 				s.time += dt;
-				if ((s.wrapMode == WrapMode.Default || s.wrapMode == WrapMode.Once) && s.time >= s.clip.length) Halt(s);
+				if (s.wrapMode != WrapMode.Loop && s.time >= s.clip.length) Halt(s);
 			}
 		}
 	}

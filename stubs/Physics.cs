@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Acceleration, Impulse }
 
 	/// <summary>An axis-aligned box around the transform's position.</summary>
 	public class Collider : Component
@@ -43,7 +43,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic;
+		public bool useGravity = true;
 		public Vector3 velocity, angularVelocity;
 		private Vector3 pAcceleration, pAngularAcceleration;
 
@@ -53,7 +53,7 @@ namespace UnityEngine
 		{
 			if (mode == ForceMode.Force) pAcceleration += force / mass;
 			else if (mode == ForceMode.Acceleration) pAcceleration += force;
-			else velocity += mode == ForceMode.Impulse ? force / mass : force;
+			else velocity += force / mass;
 		}
 
 		/// <summary>Turns the body about its own axes, each against the inertia of its box.</summary>
@@ -88,16 +88,13 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (!isKinematic)
-			{
-				velocity += (pAcceleration + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
-				velocity = velocity * Math.Max(0, 1 - drag * dt);
-				transform.position += velocity * dt;
-				angularVelocity += pAngularAcceleration * dt;
-				angularVelocity = angularVelocity * Math.Max(0, 1 - angularDrag * dt);
-				float speed = angularVelocity.magnitude;
-				if (speed > 0) transform.rotation = Quaternion.AngleAxis(speed * dt / Mathf.Deg2Rad, angularVelocity) * transform.rotation;
-			}
+			velocity += (pAcceleration + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+			velocity = velocity * Math.Max(0, 1 - drag * dt);
+			transform.position += velocity * dt;
+			angularVelocity += pAngularAcceleration * dt;
+			angularVelocity = angularVelocity * Math.Max(0, 1 - angularDrag * dt);
+			float speed = angularVelocity.magnitude;
+			if (speed > 0) transform.rotation = Quaternion.AngleAxis(speed * dt / Mathf.Deg2Rad, angularVelocity) * transform.rotation;
 			pAcceleration = pAngularAcceleration = Vector3.zero;
 		}
 	}

@@ -79,6 +79,28 @@ public class DroneTests
 	}
 
 	[Fact]
+	public void Job2_AStickKeepsItsFingerAndClampsIt()
+	{
+		Joystick stick = Play.Level().GetComponent<Drone_controle1>().moveJoystick;
+		Play.Touch((stick, 0.5f, -0.25f));
+		Engine.Frame();
+		Assert.Equal(0.5f, stick.position.x, 3);
+		Assert.Equal(-0.25f, stick.position.y, 3);
+		Assert.Equal(1, stick.tapCount);
+		Play.Touch((stick, 3, -4));
+		Engine.Frame();
+		Assert.Equal(1, stick.position.x);
+		Assert.Equal(-1, stick.position.y);
+		Play.Touch();
+		Engine.Frame();
+		Assert.Equal(0, stick.position.x);
+		Assert.Equal(0, stick.tapCount);
+		Play.Touch((stick, 3, -4));
+		Engine.Frame();
+		Assert.Equal(0, stick.tapCount);
+	}
+
+	[Fact]
 	public void Job3_PhoneTiltSteersWhileThePadIsTouched()
 	{
 		GameObject drone = Play.Level(("isSelectTiltControll", 0));

@@ -74,11 +74,13 @@ public class LevelTests
 		Engine.Run(3.5f);
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.True(GameObject.Find("AutoFade").GetComponent<GUITexture>().color.a > 0.4f);
+		AutoFade.LoadLevel(2, 1, 1, Color.black);
 		Engine.Run(0.6f);
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Null(GameObject.Find("Splash"));
 		Assert.NotNull(GameObject.Find("Menu"));
 		Engine.Run(1.1f);
 		Assert.Null(GameObject.Find("AutoFade"));
+		Assert.Equal(1, Application.loadedLevel);
 	}
 }
