@@ -469,24 +469,14 @@ public class DroneTests
 	{
 		GameObject drone = Play.Level();
 		var lamps = drone.GetComponent<Lampochki>();
-		int Blinks(float seconds)
-		{
-			int blinks = 0;
-			for (int i = 0; i < seconds * 50; i++)
-			{
-				bool on = lamps.FL_lampa.active;
-				Engine.Frame();
-				if (on && !lamps.FL_lampa.active) blinks++;
-			}
-			return blinks;
-		}
-		Assert.Equal(1, Blinks(0.6f));
+		int Blinks(int frames) => Play.Rises(frames, () => !lamps.FL_lampa.active);
+		Assert.Equal(1, Blinks(30));
 		drone.SendMessage("AnimLampochki", 0.2f);
-		Assert.Equal(2, Blinks(2.4f));
-		Assert.Equal(0, Blinks(1));
+		Assert.Equal(2, Blinks(120));
+		Assert.Equal(0, Blinks(50));
 		Assert.True(lamps.FL_lampa.active && lamps.RR_lampa.active);
 		drone.SendMessage("AnimLampochki", 0.2f);
-		Assert.InRange(Blinks(1), 4, 5);
+		Assert.InRange(Blinks(50), 4, 5);
 	}
 
 	private static float Tilt(float angle) => Mathf.Abs(angle > 180 ? angle - 360 : angle);

@@ -29,6 +29,19 @@ public static class Play
 		return GameObject.Find("Drone");
 	}
 
+	/// <summary>Runs the frames and counts those in which the condition turns true.</summary>
+	public static int Rises(int frames, System.Func<bool> condition)
+	{
+		int rises = 0;
+		for (int i = 0; i < frames; i++)
+		{
+			bool before = condition();
+			Engine.Frame();
+			if (!before && condition()) rises++;
+		}
+		return rises;
+	}
+
 	public static void Hold(string key, float seconds)
 	{
 		Input.held.Add(key);

@@ -60,17 +60,7 @@ public class ScriptTests
 		Play.Fresh();
 		Engine.Load(1);
 		GUITexture fx = GameObject.Find("CamOver").GetComponent<GUITexture>();
-		int Bursts(int frames)
-		{
-			int bursts = 0;
-			for (int i = 0; i < frames; i++)
-			{
-				bool shown = fx.enabled;
-				Engine.Frame();
-				if (!shown && fx.enabled) bursts++;
-			}
-			return bursts;
-		}
+		int Bursts(int frames) => Play.Rises(frames, () => fx.enabled);
 		Assert.Equal(0, Bursts(60));
 		Assert.Equal(1, Bursts(1));
 		Assert.True(fx.audio.isPlaying);
