@@ -169,7 +169,7 @@ public class Drone_controle1 : MonoBehaviour
 	/// </summary>
 	public  void ChangeMotor (int selectmotor){
 		if(selectmotor == 0){
-			pPowerSpeed = (float)1.75;
+			pPowerSpeed = pStartPowerSpeed = (float)1.75;
 			pPowerRotate = (float)2.75;
 			pSpeedVisota = 4;
 			pMotori01.active = true;
@@ -177,7 +177,7 @@ public class Drone_controle1 : MonoBehaviour
 			pMotori03.active = false;
 			Audio_Chanel_01.volume = 0.5f;
 		}else if (selectmotor == 1){
-			pPowerSpeed = (float)3;
+			pPowerSpeed = pStartPowerSpeed = (float)3;
 			pPowerRotate = (float)2.25;
 			pSpeedVisota = 7;
 			pMotori01.active = false;
@@ -185,7 +185,7 @@ public class Drone_controle1 : MonoBehaviour
 			pMotori03.active = false;
 			Audio_Chanel_01.volume = 0.9f;
 		}else if (selectmotor == 2){
-			pPowerSpeed = (float)4;
+			pPowerSpeed = pStartPowerSpeed = (float)4;
 			pPowerRotate = (float)2.0;
 			pSpeedVisota = 10;
 			pMotori01.active = false;
@@ -228,7 +228,8 @@ public class Drone_controle1 : MonoBehaviour
 		OverlayCamFx.enabled = true;
 		OverlayCamFx.animation.Play();
 		pPowerSuperSpeed = true;
-		// Scales from the speed saved at Start, so repeated pickups do not compound.
+		// Scales from the motor's speed, saved at Start and by ChangeMotor, so repeated pickups do
+		// not compound.
 		pPowerSpeed = pStartPowerSpeed * 1.5f;
 		Obj_SuperSpeed_Prtcl.SetActiveRecursively(true);
 		audio.PlayOneShot (sound_SuperSpeed, (float)1);

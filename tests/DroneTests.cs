@@ -254,16 +254,17 @@ public class DroneTests
 		GameObject drone = Play.Level();
 		var control = drone.GetComponent<Drone_controle1>();
 		var body = drone.GetComponent<Rigidbody>();
+		drone.SendMessage("ChangeMotor", 1);
 		drone.SendMessage("ChangeMotor", 7);
-		Assert.Equal(1.75f, control.pPowerSpeed);
+		Assert.Equal(3f, control.pPowerSpeed);
 
 		drone.SendMessage("SetSuperSpeed", 1.5f);
-		Assert.Equal(1.75f * 1.5f, control.pPowerSpeed, 3);
+		Assert.Equal(3f * 1.5f, control.pPowerSpeed, 3);
 		Assert.True(control.OverlayCamFx.enabled && control.Obj_SuperSpeed_Prtcl.active);
 		Engine.Run(1);
 		Assert.InRange(control.pMainCam.camera.fieldOfView, 80, 90);
 		Engine.Run(0.6f);
-		Assert.Equal(1.75f, control.pPowerSpeed);
+		Assert.Equal(3f, control.pPowerSpeed);
 		Assert.False(control.OverlayCamFx.enabled);
 		Engine.Run(2);
 		Assert.InRange(control.pMainCam.camera.fieldOfView, 60, 70);
