@@ -123,10 +123,10 @@ public class LevelOptionLoad : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Debug keys: r wipes every save, and m sets the money to 7500.
+	/// Debug keys: r wipes every save, in a debug build only, and m sets the money to 7500.
 	/// </summary>
 	public void FixedUpdate(){
-		if(Input.GetKey("r")) PlayerPrefs.DeleteAll();
+		if(Debug.isDebugBuild && Input.GetKey("r")) PlayerPrefs.DeleteAll();
 		if(Input.GetKey("m")) PlayerPrefs.SetInt("MyScore",7500);
 	}
 	

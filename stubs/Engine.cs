@@ -101,6 +101,7 @@ namespace UnityEngine
 			Input.acceleration = Vector3.zero;
 			PlayerPrefs.DeleteAll();
 			Debug.log.Clear();
+			Debug.isDebugBuild = true;
 		}
 
 		private static void Pass(string method)
@@ -281,6 +282,8 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static readonly List<string> log = new List<string>();
+		/// <summary>Set by the host; the example and the tests run as a development build.</summary>
+		public static bool isDebugBuild = true;
 
 		public static void Log(object message) => log.Add("" + message);
 

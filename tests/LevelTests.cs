@@ -24,7 +24,11 @@ public class LevelTests
 		Input.held.Add("m");
 		Engine.Frame();
 		Assert.Equal(7500, PlayerPrefs.GetInt("MyScore"));
+		Debug.isDebugBuild = false;
 		Input.held.Add("r");
+		Engine.Frame();
+		Assert.True(PlayerPrefs.HasKey("MotorBuy0"));
+		Debug.isDebugBuild = true;
 		Engine.Frame();
 		Assert.False(PlayerPrefs.HasKey("MotorBuy0"));
 	}
