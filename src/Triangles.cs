@@ -4,6 +4,7 @@ public class Triangles:MonoBehaviour{
 	
 	public static Mesh[] meshes;
 	public static int currentTris;
+	public static int currentWidth;
 	
 	public static bool HasMeshes(){
 		if(meshes == null) return false;
@@ -32,9 +33,8 @@ public class Triangles:MonoBehaviour{
 	public static Mesh[] GetMeshes(int totalWidth,int totalHeight)
 	{
 
-		// Cached meshes are reused only when all still exist and the cell count matches, so 10x20
-		// and 20x10 share one set.
-		if( HasMeshes() && currentTris == totalWidth * totalHeight) return meshes;
+		// Cached meshes are reused only when all still exist and the width and cell count match.
+		if( HasMeshes() && currentTris == totalWidth * totalHeight && currentWidth == totalWidth) return meshes;
 
 
 		// 21666 triangles give 64998 vertices, under the 65535 a mesh with 16-bit indices can
@@ -42,6 +42,7 @@ public class Triangles:MonoBehaviour{
 		int maxSubdiv = 21666;
 		int arraySize = totalWidth * totalHeight;
 		currentTris = arraySize;
+		currentWidth = totalWidth;
 	
 		// 100000 cells give ceil(100000 / 21666) = 5 meshes, and the last one holds 100000 - 4 *
 		// 21666 = 13336 triangles.

@@ -42,12 +42,14 @@ public class ScriptTests
 		Assert.Equal(13336 * 3, meshes[4].triangles.Length);
 		Assert.Equal(new Vector3(-1, -1, 1), meshes[0].vertices[2]);
 		Assert.Equal(new Vector2(0.666f, 0.21f), meshes[1].uv2[0], (a, b) => Mathf.Abs(a.x - b.x) < 1e-3f && Mathf.Abs(a.y - b.y) < 1e-3f);
-		Assert.Same(meshes, Triangles.GetMeshes(100, 1000));
+		Assert.Same(meshes, Triangles.GetMeshes(1000, 100));
+		Mesh[] swapped = Triangles.GetMeshes(100, 1000);
+		Assert.Equal(new Vector2(0.66f, 0.216f), swapped[1].uv2[0], (a, b) => Mathf.Abs(a.x - b.x) < 1e-3f && Mathf.Abs(a.y - b.y) < 1e-3f);
 
-		Object.DestroyImmediate(meshes[2]);
+		Object.DestroyImmediate(swapped[2]);
 		Assert.False(Triangles.HasMeshes());
 		Mesh[] rebuilt = Triangles.GetMeshes(100, 1000);
-		Assert.NotSame(meshes, rebuilt);
+		Assert.NotSame(swapped, rebuilt);
 
 		Triangles.Cleanup();
 		Assert.False(Triangles.HasMeshes());
