@@ -48,6 +48,7 @@ public class Triangles:MonoBehaviour{
 		// 21666 = 13336 triangles.
 		int numMeshes = Mathf.CeilToInt(1f * arraySize / (1f * maxSubdiv));
 		
+		Cleanup();
 		meshes = new Mesh[numMeshes];
 
 
