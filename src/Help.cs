@@ -222,8 +222,8 @@ public class Help : MonoBehaviour
 			}
 		}
 	}
-	// Pressing h restarts the tutorial coroutine every fixed step while the key is held.
-	if(Input.GetKey("h")) StartCoroutine(StartHelp());
+	// Pressing h restarts the tutorial coroutine once per press.
+	if(Input.GetKeyDown("h")) StartCoroutine(StartHelp());
 }
 	
 	/// <summary>
