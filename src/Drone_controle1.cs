@@ -67,6 +67,7 @@ public class Drone_controle1 : MonoBehaviour
 	
 	private float pFloatFielDOfView = 0f;
 	private float pFloatFielDOfView2 = 0f;
+	private float pFielDOfViewBase = 60f;
 
 	private float pX;
 	private float pY;
@@ -196,6 +197,7 @@ public class Drone_controle1 : MonoBehaviour
 	}
 	
 	public void camFieldViewCange(object View){
+		pFielDOfViewBase = RuntimeServices.UnboxSingle(View);
 		pMainCam.camera.fieldOfView = RuntimeServices.UnboxSingle(View);
 		pWeaponCam.camera.fieldOfView = RuntimeServices.UnboxSingle(View);
 	}
@@ -721,15 +723,14 @@ public class Drone_controle1 : MonoBehaviour
 			}else
 			{
 				// Without super speed the offset shrinks by 1/60 of itself each step. It decays
-				// toward zero but never reaches it exactly, so the FOV settles just above 60.
-				if(pMainCam.camera.fieldOfView > 60f) {pFloatFielDOfView = pFloatFielDOfView - 0.5f * (pFloatFielDOfView/30); }
-				if(pWeaponCam.camera.fieldOfView > 60f) {pFloatFielDOfView2 = pFloatFielDOfView2 - 0.5f * (pFloatFielDOfView2/30); }
+				// toward zero but never reaches it exactly, so the FOV settles just above the base.
+				if(pMainCam.camera.fieldOfView > pFielDOfViewBase) {pFloatFielDOfView = pFloatFielDOfView - 0.5f * (pFloatFielDOfView/30); }
+				if(pWeaponCam.camera.fieldOfView > pFielDOfViewBase) {pFloatFielDOfView2 = pFloatFielDOfView2 - 0.5f * (pFloatFielDOfView2/30); }
 			}
-				// The FOV is rebuilt from the 60° base each step, so the offset fields hold all
-				// the zoom state. Writing fieldOfView directly elsewhere is overwritten on the
-				// next step.
-				pMainCam.camera.fieldOfView = 60f + pFloatFielDOfView;
-				pWeaponCam.camera.fieldOfView = 60f + pFloatFielDOfView2;
+				// The FOV is rebuilt each step from the base, 60° until camFieldViewCange sets
+				// another, so the offset fields hold all the zoom state.
+				pMainCam.camera.fieldOfView = pFielDOfViewBase + pFloatFielDOfView;
+				pWeaponCam.camera.fieldOfView = pFielDOfViewBase + pFloatFielDOfView2;
 			
 			// Diagonal props spin in opposite directions (FL/RR one way, FR/RL the other).
 			// pRotateLopast is degrees per physics step.
