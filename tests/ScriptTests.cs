@@ -41,10 +41,11 @@ public class ScriptTests
 		Assert.Equal(21666 * 3, meshes[0].vertices.Length);
 		Assert.Equal(13336 * 3, meshes[4].triangles.Length);
 		Assert.Equal(new Vector3(-1, -1, 1), meshes[0].vertices[2]);
-		Assert.Equal(new Vector2(0.666f, 0.21f), meshes[1].uv2[0], (a, b) => Mathf.Abs(a.x - b.x) < 1e-3f && Mathf.Abs(a.y - b.y) < 1e-3f);
+		System.Func<Vector2, Vector2, bool> near = (a, b) => Mathf.Abs(a.x - b.x) < 1e-3f && Mathf.Abs(a.y - b.y) < 1e-3f;
+		Assert.Equal(new Vector2(0.666f, 0.21f), meshes[1].uv2[0], near);
 		Assert.Same(meshes, Triangles.GetMeshes(1000, 100));
 		Mesh[] swapped = Triangles.GetMeshes(100, 1000);
-		Assert.Equal(new Vector2(0.66f, 0.216f), swapped[1].uv2[0], (a, b) => Mathf.Abs(a.x - b.x) < 1e-3f && Mathf.Abs(a.y - b.y) < 1e-3f);
+		Assert.Equal(new Vector2(0.66f, 0.216f), swapped[1].uv2[0], near);
 
 		Object.DestroyImmediate(swapped[2]);
 		Assert.False(Triangles.HasMeshes());
