@@ -235,7 +235,6 @@ public class FPSPlayerDrone : UnityEngine.MonoBehaviour
             this.rigidbody.drag = 1;
             this.rigidbody.angularDrag = 0.001f;
             yield return new WaitForSeconds(3);
-            AutoFade fade = (AutoFade) this.GetComponent(typeof(AutoFade));
             AutoFade.LoadLevel(1, 1, 1, Color.black);
         }
     }

@@ -247,7 +247,6 @@ public class Help : MonoBehaviour
 		GUI_Text.enabled = false;
 		
 		if(ifFree){
-			AutoFade fade = GetComponent<AutoFade>();
 			AutoFade.LoadLevel(0,1,1,Color.black);
 		}
 		else StartCoroutine(StartTips());

@@ -10,7 +10,7 @@ public class Prop_fx_contact : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		this.pParticleFx_Collision_Plants.Pause();
-		((UnityEngine.Component)this.pParticleFx_Collision_Plants).active = false;
+		this.pParticleFx_Collision_Plants.active = false;
 	}
 
 	public virtual void Update()
@@ -26,11 +26,11 @@ public class Prop_fx_contact : UnityEngine.MonoBehaviour
 			// per particle run.
 			if (false == this.pParticleFx_Collision_Plants.isPlaying)
 			{
-				((UnityEngine.Component)this.pParticleFx_Collision_Plants).active = true;
+				this.pParticleFx_Collision_Plants.active = true;
 				this.pParticleFx_Collision_Plants.Play();
 				UnityEngine.AudioSource.PlayClipAtPoint(this.Audio_plants, this.transform.position);
 				// Reaches ApplyDamage on Root_Obj and all its children.
-				this.Root_Obj.BroadcastMessage("ApplyDamage", (System.Object)((System.Int32)(1)));
+				this.Root_Obj.BroadcastMessage("ApplyDamage", 1);
 			}
 		}
 	}
