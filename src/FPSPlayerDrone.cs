@@ -61,10 +61,10 @@ public class FPSPlayerDrone : UnityEngine.MonoBehaviour
         this.bulletGUI.text = string.Empty;
         // Centres a full-screen inset: 800×600 gives (-400, -300, 800, 600). Integer halving drops
         // the odd pixel.
-        this.damageTexture.pixelInset = new UnityEngine.Rect((float) (-(UnityEngine.Screen.width / 2)), (float) (-(UnityEngine.Screen.height / 2)),
-            (float) UnityEngine.Screen.width, (float) UnityEngine.Screen.height);
-        this.damageTexture2.pixelInset = new UnityEngine.Rect((float) (-(UnityEngine.Screen.width / 2)), (float) (-(UnityEngine.Screen.height / 2)),
-            (float) UnityEngine.Screen.width, (float) UnityEngine.Screen.height);
+        this.damageTexture.pixelInset = new UnityEngine.Rect(-(UnityEngine.Screen.width / 2), -(UnityEngine.Screen.height / 2),
+            UnityEngine.Screen.width, UnityEngine.Screen.height);
+        this.damageTexture2.pixelInset = new UnityEngine.Rect(-(UnityEngine.Screen.width / 2), -(UnityEngine.Screen.height / 2),
+            UnityEngine.Screen.width, UnityEngine.Screen.height);
     }
 
     public virtual void ChangeSpeedRazryadBattary(float Razryad)
@@ -253,15 +253,13 @@ public class FPSPlayerDrone : UnityEngine.MonoBehaviour
             object current = enumerator.Current;
             if (!(current is UnityEngine.Transform))
                 current = RuntimeServices.Coerce(current, typeof(UnityEngine.Transform));
-            UnityEngine.Transform transform1 = (UnityEngine.Transform)current;
-            UnityEngine.Transform transform2 = src.Find(transform1.name);
-            UnityRuntimeServices.Update(enumerator, transform1);
-            if (((UnityEngine.Object)transform2) != null)
+            UnityEngine.Transform child = (UnityEngine.Transform)current;
+            UnityEngine.Transform srcChild = src.Find(child.name);
+            UnityRuntimeServices.Update(enumerator, child);
+            if (srcChild != null)
             {
-                UnityEngine.Transform src1 = transform2;
-                UnityEngine.Transform dst2 = transform1;
-                FPSPlayerDrone.CopyTransformsRecurse(src1, dst2);
-                UnityRuntimeServices.Update(enumerator, transform1);
+                FPSPlayerDrone.CopyTransformsRecurse(srcChild, child);
+                UnityRuntimeServices.Update(enumerator, child);
             }
         }
     }

@@ -21,8 +21,8 @@ public class FX_CamOver : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         this.targetObject = UnityEngine.GameObject.Find("Drone");
-        this.guiTexture.pixelInset = new UnityEngine.Rect((float) (-(UnityEngine.Screen.width / 2)), (float) (-(UnityEngine.Screen.height / 2)),
-            (float) UnityEngine.Screen.width, (float) UnityEngine.Screen.height);
+        this.guiTexture.pixelInset = new UnityEngine.Rect(-(UnityEngine.Screen.width / 2), -(UnityEngine.Screen.height / 2),
+            UnityEngine.Screen.width, UnityEngine.Screen.height);
         this.guiTexture.enabled = false;
     }
 

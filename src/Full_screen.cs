@@ -9,9 +9,9 @@ public class Full_screen : UnityEngine.MonoBehaviour
         // both sides.
         this.guiTexture.pixelInset = new UnityEngine.Rect(
             -UnityEngine.Screen.width/1.9f,
-            (float) (-(UnityEngine.Screen.height/2)),
-            (float) UnityEngine.Screen.width*1.1f,
-            (float) UnityEngine.Screen.height
+            -(UnityEngine.Screen.height/2),
+            UnityEngine.Screen.width*1.1f,
+            UnityEngine.Screen.height
             );
     }
 }
