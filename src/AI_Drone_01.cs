@@ -10,8 +10,6 @@ public class AI_Drone_01 : MonoBehaviour
 	private int pStep;
 	private Vector3 pPosDelta;
 	
-	private Vector3 tempVar;
-	
 	
 	public virtual void Start ()
 	{

@@ -170,24 +170,24 @@ public class Drone_controle1 : MonoBehaviour
 	/// </summary>
 	public  void ChangeMotor (int selectmotor){
 		if(selectmotor == 0){
-			pPowerSpeed = pStartPowerSpeed = (float)1.75;
-			pPowerRotate = (float)2.75;
+			pPowerSpeed = pStartPowerSpeed = 1.75f;
+			pPowerRotate = 2.75f;
 			pSpeedVisota = 4;
 			pMotori01.active = true;
 			pMotori02.active = false;
 			pMotori03.active = false;
 			Audio_Chanel_01.volume = 0.5f;
 		}else if (selectmotor == 1){
-			pPowerSpeed = pStartPowerSpeed = (float)3;
-			pPowerRotate = (float)2.25;
+			pPowerSpeed = pStartPowerSpeed = 3;
+			pPowerRotate = 2.25f;
 			pSpeedVisota = 7;
 			pMotori01.active = false;
 			pMotori02.active = true;
 			pMotori03.active = false;
 			Audio_Chanel_01.volume = 0.9f;
 		}else if (selectmotor == 2){
-			pPowerSpeed = pStartPowerSpeed = (float)4;
-			pPowerRotate = (float)2.0;
+			pPowerSpeed = pStartPowerSpeed = 4;
+			pPowerRotate = 2.0f;
 			pSpeedVisota = 10;
 			pMotori01.active = false;
 			pMotori02.active = false;
@@ -234,7 +234,7 @@ public class Drone_controle1 : MonoBehaviour
 		// not compound.
 		pPowerSpeed = pStartPowerSpeed * 1.5f;
 		Obj_SuperSpeed_Prtcl.SetActiveRecursively(true);
-		audio.PlayOneShot (sound_SuperSpeed, (float)1);
+		audio.PlayOneShot (sound_SuperSpeed, 1);
 		yield return new WaitForSeconds(time);
 		
 		Obj_SuperSpeed_Prtcl.SetActiveRecursively(false);
@@ -543,7 +543,6 @@ public class Drone_controle1 : MonoBehaviour
 		
 		if(accelerJoystick)
 		{
-			Vector2 pPositionAccel = new Vector2(Mathf.Abs(accelerJoystick.position.x),Mathf.Abs(accelerJoystick.position.y));
 			if(accelerJoystick.tapCount > 0){
 				pActiveAcceler = true;
 				pTempPos = pTempPos + 1;
@@ -557,10 +556,9 @@ public class Drone_controle1 : MonoBehaviour
 			// The tilt strength is scaled (x by 5, y by 4) and clamped to 1. Example: tilting 0.15
 			// on x gives 0.75.
 			Vector2 pAccelSpeed = new Vector2(Mathf.Abs(Input.acceleration.x - pTempPosStart.x) * 5, Mathf.Abs(Input.acceleration.y - pTempPosStart.y) * 4);
-			bool pWhile = true;
 			
-			if(pAccelSpeed.x > 1){pAccelSpeed.x = (float)1;}
-			if(pAccelSpeed.y > 1){pAccelSpeed.y = (float)1;}
+			if(pAccelSpeed.x > 1){pAccelSpeed.x = 1;}
+			if(pAccelSpeed.y > 1){pAccelSpeed.y = 1;}
 			
 			// This loop always exits after one pass through the break. It works as an if that
 			// skips all of this when both strengths are zero.
@@ -569,7 +567,7 @@ public class Drone_controle1 : MonoBehaviour
 				// Tilt steers only while the accelerator pad is touched. Outside the ±0.1 dead
 				// band it tilts the body, and pushes toward the lean using the current tilt from
 				// self-levelling.
-				if(pActiveAcceler == pWhile){
+				if(pActiveAcceler == true){
 					
 					if(pAccelerometr.y > 0)
 					{
