@@ -4,7 +4,7 @@ using Xunit;
 public class DroneTests
 {
 	[Fact]
-	public void Job1_KeysFlyTheDroneAndThePropsAndSoundFollow()
+	public void KeysFlyTheDroneAndThePropsAndSoundFollow()
 	{
 		GameObject drone = Play.Level();
 		var control = drone.GetComponent<Drone_controle1>();
@@ -47,7 +47,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job2_SticksClimbTurnAndTilt()
+	public void SticksClimbTurnAndTilt()
 	{
 		GameObject drone = Play.Level();
 		var control = drone.GetComponent<Drone_controle1>();
@@ -79,7 +79,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job2_AStickKeepsItsFingerAndClampsIt()
+	public void AStickKeepsItsFingerAndClampsIt()
 	{
 		Joystick stick = Play.Level().GetComponent<Drone_controle1>().moveJoystick;
 		Play.Touch((stick, 0.5f, -0.25f));
@@ -101,7 +101,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job3_PhoneTiltSteersWhileThePadIsTouched()
+	public void PhoneTiltSteersWhileThePadIsTouched()
 	{
 		GameObject drone = Play.Level(("isSelectTiltControll", 0));
 		var control = drone.GetComponent<Drone_controle1>();
@@ -126,7 +126,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job4_TheDroneLevelsItself()
+	public void TheDroneLevelsItself()
 	{
 		GameObject drone = Play.Level();
 		Play.Hold("i", 0.02f);
@@ -144,7 +144,7 @@ public class DroneTests
 	[InlineData(0, 150, 0, 0, 0)]
 	[InlineData(-160, 3, 0, 0, 0)]
 	[InlineData(0, 3, 410, 0, 0)]
-	public void Job4_TheDroneDetonatesOutsideItsEnvelope(float x, float y, float z, float pitch, float roll)
+	public void TheDroneDetonatesOutsideItsEnvelope(float x, float y, float z, float pitch, float roll)
 	{
 		GameObject drone = Play.Level();
 		var player = drone.GetComponent<FPSPlayerDrone>();
@@ -156,7 +156,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job4_HeightSetsTheViewAndTheGroundKicksUpDustAndSpray()
+	public void HeightSetsTheViewAndTheGroundKicksUpDustAndSpray()
 	{
 		GameObject drone = Play.Level();
 		var control = drone.GetComponent<Drone_controle1>();
@@ -188,7 +188,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job5_CollisionDamageDependsOnSpeedWhatWasHitAndTheBumper()
+	public void CollisionDamageDependsOnSpeedWhatWasHitAndTheBumper()
 	{
 		GameObject drone = Play.Level();
 		var player = drone.GetComponent<FPSPlayerDrone>();
@@ -221,7 +221,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job6_WaterCostsAStepAndTheZoneCountsTheScore()
+	public void WaterCostsAStepAndTheZoneCountsTheScore()
 	{
 		GameObject drone = Play.Level();
 		var control = drone.GetComponent<Drone_controle1>();
@@ -249,7 +249,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job7_PickupsAndSettingsChangeTheDrone()
+	public void PickupsAndSettingsChangeTheDrone()
 	{
 		GameObject drone = Play.Level();
 		var control = drone.GetComponent<Drone_controle1>();
@@ -300,7 +300,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job7_ControlSettingsPlaceAndKeepTheSticks()
+	public void ControlSettingsPlaceAndKeepTheSticks()
 	{
 		Screen.width = 800;
 		GameObject drone = Play.Level(("isSelectSimpleControll", 1));
@@ -317,7 +317,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job8_BatteryDrainsAndHitsShowOnTheHud()
+	public void BatteryDrainsAndHitsShowOnTheHud()
 	{
 		GameObject drone = Play.Level();
 		var player = drone.GetComponent<FPSPlayerDrone>();
@@ -361,7 +361,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job8_ScoreIsKeptAndReadBackAtTheNextStart()
+	public void ScoreIsKeptAndReadBackAtTheNextStart()
 	{
 		GameObject drone = Play.Level(("MyScore", 100));
 		var player = drone.GetComponent<FPSPlayerDrone>();
@@ -377,7 +377,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job8_AnEmptyBatteryDetonatesAndFadesToTheMenu()
+	public void AnEmptyBatteryDetonatesAndFadesToTheMenu()
 	{
 		GameObject drone = Play.Level();
 		var player = drone.GetComponent<FPSPlayerDrone>();
@@ -398,7 +398,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job8_CopyTransformsRecurseMatchesChildrenByName()
+	public void CopyTransformsRecurseMatchesChildrenByName()
 	{
 		Play.Fresh();
 		GameObject src = new GameObject("Src"), dst = new GameObject("Dst");
@@ -414,7 +414,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job9_TutorialStepsThroughBothSticksThenShowsATip()
+	public void TutorialStepsThroughBothSticksThenShowsATip()
 	{
 		GameObject drone = Play.Level(("FreeFLy", 1));
 		var control = drone.GetComponent<Drone_controle1>();
@@ -441,7 +441,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job9_FreeFlightTutorialEndsInTheSplash()
+	public void FreeFlightTutorialEndsInTheSplash()
 	{
 		GameObject drone = Play.Level();
 		var help = drone.GetComponent<Help>();
@@ -452,7 +452,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job9_TipsGoInTurnSevenAtMost()
+	public void TipsGoInTurnSevenAtMost()
 	{
 		GameObject drone = Play.Level(("FreeFLy", 1), ("StartHelp_Enabl", 2), ("Tips_next", 7), ("Tips_Enabl", 7));
 		var help = drone.GetComponent<Help>();
@@ -466,7 +466,7 @@ public class DroneTests
 	}
 
 	[Fact]
-	public void Job11_LampsBlinkForThreeSecondsThenStayOn()
+	public void LampsBlinkForThreeSecondsThenStayOn()
 	{
 		GameObject drone = Play.Level();
 		var lamps = drone.GetComponent<Lampochki>();

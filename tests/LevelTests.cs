@@ -4,7 +4,7 @@ using Xunit;
 public class LevelTests
 {
 	[Fact]
-	public void Job10_MenuSeedsMissingSettingsAndShowsTheMoney()
+	public void MenuSeedsMissingSettingsAndShowsTheMoney()
 	{
 		Play.Fresh();
 		PlayerPrefs.SetInt("MyScore", 250);
@@ -34,7 +34,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job10_LevelPlacesTheDroneAndDropsWhatIsNotBought()
+	public void LevelPlacesTheDroneAndDropsWhatIsNotBought()
 	{
 		GameObject drone = Play.Level(("CurrentSelectLevel", 2), ("MotorSelectCurrent", 2), ("isEnablePlants", 1), ("WeaponMarker", 1));
 		Assert.Equal(50, drone.transform.position.x, 1);
@@ -60,7 +60,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job10_FreeFlightKeepsThePlacementAndDropsTheCourse()
+	public void FreeFlightKeepsThePlacementAndDropsTheCourse()
 	{
 		GameObject drone = Play.Level(("FreeFLy", 1), ("CurrentSelectLevel", 2));
 		Engine.Frame();
@@ -71,7 +71,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job20_SplashFadesIntoTheMenuAndIsGone()
+	public void SplashFadesIntoTheMenuAndIsGone()
 	{
 		Play.Fresh();
 		Engine.Load(0);

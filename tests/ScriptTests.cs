@@ -4,7 +4,7 @@ using Xunit;
 public class ScriptTests
 {
 	[Fact]
-	public void Job16_SetSpeedPicksTheClipBySpeed()
+	public void SetSpeedPicksTheClipBySpeed()
 	{
 		Play.Fresh();
 		Animation soldier = Animated("shoot", "idle", "walk", "run");
@@ -33,7 +33,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job22_MeshesAreSplitCachedAndCleanedUp()
+	public void MeshesAreSplitCachedAndCleanedUp()
 	{
 		Triangles.Cleanup();
 		Mesh[] meshes = Triangles.GetMeshes(1000, 100);
@@ -58,7 +58,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job12_CamOverBurstsAfter60FramesThen240To599Apart()
+	public void CamOverBurstsAfter60FramesThen240To599Apart()
 	{
 		Play.Fresh();
 		Engine.Load(1);
@@ -81,7 +81,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job12_FullScreenOverscansTheWidth()
+	public void FullScreenOverscansTheWidth()
 	{
 		Play.Fresh();
 		Screen.width = 1000;
@@ -98,7 +98,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job13_BoatWakeAndEngineFollowTheSpeed()
+	public void BoatWakeAndEngineFollowTheSpeed()
 	{
 		Play.Fresh();
 		GameObject boat = new GameObject("Boat"), wake = new GameObject("Wake");
@@ -125,7 +125,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job14_BotFollowsTheCubeAndLiftsBeforeAnObstacle()
+	public void BotFollowsTheCubeAndLiftsBeforeAnObstacle()
 	{
 		Play.Fresh();
 		GameObject cube = new GameObject("Cube") { tag = "Anim_Cube" }, bot = new GameObject("Bot");
@@ -154,7 +154,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job15_ZombieIdlesWalksToThePlayerAndAttacks()
+	public void ZombieIdlesWalksToThePlayerAndAttacks()
 	{
 		Play.Fresh();
 		GameObject player = new GameObject("Player") { tag = "Player" }, zombie = new GameObject("Zombie");
@@ -185,7 +185,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job17_ExplosionsDamageByDistancePushAndGo()
+	public void ExplosionsDamageByDistancePushAndGo()
 	{
 		Explode<DelayedExplosion>(40, 2);
 		Explode<ExplosionForceDamage>(0, 1);
@@ -219,7 +219,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job18_KillZoneDetonatesThePlayerAndDestroysTheRest()
+	public void KillZoneDetonatesThePlayerAndDestroysTheRest()
 	{
 		Kill<InstantDeathCollider>();
 		Kill<InstantDeathCollider1>();
@@ -246,7 +246,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job19_PlantsStartTheirEffectOncePerRun()
+	public void PlantsStartTheirEffectOncePerRun()
 	{
 		GameObject drone = Play.Level(("isEnablePlants", 0));
 		var contact = drone.GetComponent<Prop_fx_contact>();
@@ -268,7 +268,7 @@ public class ScriptTests
 	}
 
 	[Fact]
-	public void Job21_VisibilityIsLogged()
+	public void VisibilityIsLogged()
 	{
 		Play.Fresh();
 		GameObject tree = new GameObject("Tree");
