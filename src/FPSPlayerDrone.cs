@@ -172,18 +172,18 @@ public class FPSPlayerDrone : UnityEngine.MonoBehaviour
     {
         // Fraction of full charge clamped to 0..1: 30 of 100 gives 0.3 of the full width and green
         // 0.12.
-        float healthGUIWidth = UnityEngine.Mathf.Clamp01(this.hitPoints/this.maximumHitPoints);
+        float healthFraction = UnityEngine.Mathf.Clamp01(this.hitPoints/this.maximumHitPoints);
         // The left edge stays fixed; only the right edge moves.
-        float xMax = this.healthGUI.pixelInset.xMin + this.healthGUIWidth*healthGUIWidth;
+        float xMax = this.healthGUI.pixelInset.xMin + this.healthGUIWidth*healthFraction;
         UnityEngine.Rect inset = this.healthGUI.pixelInset;
         inset.xMax = xMax;
         this.healthGUI.pixelInset = inset;
         UnityEngine.Color gui_Color = this.healthGUI.color;
-        gui_Color.g = healthGUIWidth / 2.5f;
+        gui_Color.g = healthFraction / 2.5f;
         this.healthGUI.color = gui_Color;
         // Both branches share pTime. Below 15% the alert repeats every 90 frames. Above it, pTime
         // is never reset, so after 60 frames the alert is cleared every frame.
-        if (healthGUIWidth < 0.15f)
+        if (healthFraction < 0.15f)
         {
             this.pTime++;
             if (this.pTime >= 90)
