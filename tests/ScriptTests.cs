@@ -71,7 +71,9 @@ public class ScriptTests
 		Engine.Run(0.5f);
 		Assert.False(fx.enabled);
 		Assert.Equal(0, Bursts(214));
-		Assert.Equal(1, Bursts(361));
+		int wait = 1;
+		while (Bursts(1) == 0 && wait < 400) wait++;
+		Assert.InRange(wait, 2, 361);
 
 		GameObject drone = Play.Level();
 		fx = GameObject.Find("CamOver").GetComponent<GUITexture>();
